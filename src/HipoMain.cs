@@ -4,6 +4,7 @@ using Glade;
 using Gnome;
 using Mono.Unix;
 using Mono.Unix.Native;
+using System.Threading;
 
 namespace Hipo {
 	public class HipoMain {
@@ -45,12 +46,14 @@ namespace Hipo {
 		[Widget] Dialog errorDialog;
 		[Widget] TextView stackTrace;
 		[Widget] Label message;
+		Thread guiThread = Thread.CurrentThread;
 		public void UnhandledExceptionHandler(Exception e) 
 		{
 			// Trace and message are computed here, before the GUI callback, so the callback only
 			// captures strings.
 			String trace = GetStackTrace(e);
 			String msg = GetMessage(e);
+			ManualResetEvent closed = new ManualResetEvent (false);
 			
 			// We have to run the error dialog on the gui thread
 			Application.Invoke (delegate (object o, EventArgs args)
@@ -66,10 +69,14 @@ namespace Hipo {
 				message.Text = msg;
 				errorDialog.Run();
 				errorDialog.Destroy(); 
+				closed.Set ();
 			});
 			
 			// Run the invoked function (shows the dialog)
-			Gtk.Application.RunIteration();
+			if (Thread.CurrentThread == guiThread)
+				Gtk.Application.RunIteration();
+			else
+				closed.WaitOne ();
 		}
 		
 		public string GetMessage(Exception e) 
